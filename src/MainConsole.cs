@@ -1323,7 +1323,7 @@ namespace MainConsole
             treeViewComparisions.Nodes[0].SelectedImageIndex = 5;
 
             TreeNode servers = treeViewComparisions.Nodes[0];
-            RegistryKey localKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers", false);
+            RegistryKey localKey = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\DB2Doc\Servers");
             String[] serverskey = localKey.GetSubKeyNames();
 
             for (int i = 0; i <= serverskey.Length - 1; i++)
@@ -1510,7 +1510,7 @@ namespace MainConsole
                             Byte[] instencryptedBytes = instencryptor.Encrypt(instInbytes, treehash, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
                             Byte[] pwdencryptedBytes = instencryptor.Encrypt(pwdInbytes, treehash, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
                             slocalKey.SetValue("instanceuser", Convert.ToBase64String(instencryptedBytes));
-                            slocalKey.SetValue("password", Convert.ToBase64String(pwdencryptedBytes));
+                            slocalKey.SetValue("Password", Convert.ToBase64String(pwdencryptedBytes));
                             slocalKey.SetValue("prompt", "$");
                             slocalKey.Close();
                             MessageBox.Show("Please click on the Instance to configure the rest of the settings.", "Information", MessageBoxButtons.OK, MessageBoxIcon.Information);
