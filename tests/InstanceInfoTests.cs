@@ -30,122 +30,104 @@ public class InstanceInfoTests
     [Fact]
     public void GetInstanceInfoAddsTheLocalDatabasesAlone()
     {
-        Ui.Run(() =>
+        Ui.Run(console =>
         {
-            using (MainConsole.MainConsole console = Ui.Start())
-            {
-                TreeNode instance = Instance(console, "db2inst1pw");
-                Ui.RightClick(console, instance, "ToolStripMenuItemGetDatabases");
-                Ui.Until(() => instance.ImageIndex == 11);
-                Assert.Equal(new[] { "dbmcfg", "SAMPLE", "TESTDB" }, instance.Nodes.Cast<TreeNode>().Select(n => n.Text));
-                Assert.Equal("32", console.logs.Tables["localhost-db2inst1-dbmcfg"].Rows[0]["(NUMDB)"]);
-                Assert.Equal("5", console.logs.Tables["localhost-db2inst1-SAMPLE"].Rows[0]["(DFT_QUERYOPT)"]);
-            }
+            TreeNode instance = Instance(console, "db2inst1pw");
+            Ui.RightClick(console, instance, "ToolStripMenuItemGetDatabases");
+            Ui.Until(() => instance.ImageIndex == 11);
+            Assert.Equal(new[] { "dbmcfg", "SAMPLE", "TESTDB" }, instance.Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal("32", console.logs.Tables["localhost-db2inst1-dbmcfg"].Rows[0]["(NUMDB)"]);
+            Assert.Equal("5", console.logs.Tables["localhost-db2inst1-SAMPLE"].Rows[0]["(DFT_QUERYOPT)"]);
         });
     }
 
     [Fact]
     public void GetInstanceInfoAllRunsItForTheServersInstances()
     {
-        Ui.Run(() =>
+        Ui.Run(console =>
         {
-            using (MainConsole.MainConsole console = Ui.Start())
-            {
-                TreeNode instance = Instance(console, "db2inst1pw");
-                Ui.RightClick(console, instance.Parent, "ToolStripMenuItemgetInstanceInfoall");
-                Ui.Until(() => instance.ImageIndex == 11);
-                Assert.Equal(3, instance.Nodes.Count);
-            }
+            TreeNode instance = Instance(console, "db2inst1pw");
+            Ui.RightClick(console, instance.Parent, "ToolStripMenuItemgetInstanceInfoall");
+            Ui.Until(() => instance.ImageIndex == 11);
+            Assert.Equal(3, instance.Nodes.Count);
         });
     }
 
     [Fact]
     public void AWrongPasswordIsReportedAndTheIconsAreReset()
     {
-        Ui.Run(() =>
+        Ui.Run(console =>
         {
-            using (MainConsole.MainConsole console = Ui.Start())
-            {
-                TreeNode instance = Instance(console, "temp");
-                string said = null;
-                Ui.Answer(Ui.Press("OK", text => said = text));
-                Ui.RightClick(console, instance.Nodes[0], "ToolStripMenuItemDiagMessages");
-                Ui.Until(() => said != null && instance.ImageIndex == 11);
-                Assert.Contains("Permission denied", said);
-                Assert.Equal(32, instance.Nodes.Cast<TreeNode>().Single().ImageIndex);
-                Assert.True(console.readyfornext);
-            }
+            TreeNode instance = Instance(console, "temp");
+            string said = null;
+            Ui.Answer(Ui.Press("OK", text => said = text));
+            Ui.RightClick(console, instance.Nodes[0], "ToolStripMenuItemDiagMessages");
+            Ui.Until(() => said != null && instance.ImageIndex == 11);
+            Assert.Contains("Permission denied", said);
+            Assert.Equal(32, instance.Nodes.Cast<TreeNode>().Single().ImageIndex);
+            Assert.True(console.readyfornext);
         });
     }
 
     [Fact]
     public void ClickingDbmcfgOrADatabaseShowsWhatDb2Answered()
     {
-        Ui.Run(() =>
+        Ui.Run(console =>
         {
-            using (MainConsole.MainConsole console = Ui.Start())
-            {
-                TreeNode instance = Fetched(console);
-                RichTextBox response = Ui.Get<RichTextBox>(console, "richTextBoxResponse");
-                Ui.Select(console, instance.Nodes[0]);
-                Assert.Equal("Configuration", Ui.Get<TabControl>(console, "tabControlMain").SelectedTab.Text);
-                Assert.Contains("Database Manager Configuration", response.Text);
-                Ui.Select(console, instance.Nodes[2]);
-                Assert.Contains("Database Configuration for Database TESTDB", response.Text);
-            }
+            TreeNode instance = Fetched(console);
+            RichTextBox response = Ui.Get<RichTextBox>(console, "richTextBoxResponse");
+            Ui.Select(console, instance.Nodes[0]);
+            Assert.Equal("Configuration", Ui.Get<TabControl>(console, "tabControlMain").SelectedTab.Text);
+            Assert.Contains("Database Manager Configuration", response.Text);
+            Ui.Select(console, instance.Nodes[2]);
+            Assert.Contains("Database Configuration for Database TESTDB", response.Text);
         });
     }
 
     [Fact]
     public void GenerateReportPutsEachParameterInAColumn()
     {
-        Ui.Run(() =>
+        Ui.Run(console =>
         {
-            using (MainConsole.MainConsole console = Ui.Start())
-            {
-                TreeNode instance = Fetched(console);
-                Ui.RightClick(console, instance, "ToolStripMenuItemGenerateInstanceReport");
-                Assert.Equal("Instance Report", Ui.Get<TabControl>(console, "tabControlMain").SelectedTab.Text);
+            TreeNode instance = Fetched(console);
+            Ui.RightClick(console, instance, "ToolStripMenuItemGenerateInstanceReport");
+            Assert.Equal("Instance Report", Ui.Get<TabControl>(console, "tabControlMain").SelectedTab.Text);
 
-                DataGridView instances = Ui.Get<DataGridView>(console, "dataGridViewInstcfg");
-                Assert.Equal(new[] { "Server", "Instance", "blob", "(CPUSPEED)" }, instances.Columns.Cast<DataGridViewColumn>().Take(4).Select(c => c.Name));
-                Assert.False(instances.Columns["blob"].Visible);
-                DataGridViewRow row = instances.Rows.Cast<DataGridViewRow>().Single();
-                Assert.Equal(new object[] { "localhost", "db2inst1", "32" }, new[] { row.Cells[0].Value, row.Cells[1].Value, row.Cells["(NUMDB)"].Value });
+            DataGridView instances = Ui.Get<DataGridView>(console, "dataGridViewInstcfg");
+            Assert.Equal(new[] { "Server", "Instance", "blob", "(CPUSPEED)" }, instances.Columns.Cast<DataGridViewColumn>().Take(4).Select(c => c.Name));
+            Assert.False(instances.Columns["blob"].Visible);
+            DataGridViewRow row = instances.Rows.Cast<DataGridViewRow>().Single();
+            Assert.Equal(new object[] { "localhost", "db2inst1", "32" }, new[] { row.Cells[0].Value, row.Cells[1].Value, row.Cells["(NUMDB)"].Value });
 
-                DataGridView databases = Ui.Get<DataGridView>(console, "dataGridViewInst");
-                Assert.Equal(new[] { "Server", "Instance", "Database", "blob" }, databases.Columns.Cast<DataGridViewColumn>().Take(4).Select(c => c.Name));
-                Assert.Equal(new object[] { "SAMPLE", "TESTDB" }, databases.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Database"].Value));
-                Assert.Equal(new object[] { "5", "3" }, databases.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["(DFT_QUERYOPT)"].Value));
-                Assert.Equal(new object[] { null, "300" }, databases.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["(CATALOGCACHE_SZ)"].Value));
-            }
+            DataGridView databases = Ui.Get<DataGridView>(console, "dataGridViewInst");
+            Assert.Equal(new[] { "Server", "Instance", "Database", "blob" }, databases.Columns.Cast<DataGridViewColumn>().Take(4).Select(c => c.Name));
+            Assert.Equal(new object[] { "SAMPLE", "TESTDB" }, databases.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["Database"].Value));
+            Assert.Equal(new object[] { "5", "3" }, databases.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["(DFT_QUERYOPT)"].Value));
+            Assert.Equal(new object[] { null, "300" }, databases.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["(CATALOGCACHE_SZ)"].Value));
         });
     }
 
     [Fact]
     public void DownloadIntoExcelSavesEachGridLessItsRawOutput()
     {
-        Ui.Run(() =>
+        Ui.Run(console =>
         {
-            using (MainConsole.MainConsole console = Ui.Start())
+            Fetched(console);
+            Ui.Click(console, "toolStripButtonReport");
+            foreach (string[] report in new[] { new[] { "linkLabelInstance", "dataGridViewInstcfg", "Instances-Report" }, new[] { "linkLabelDatabase", "dataGridViewInst", "Databases-Report" } })
             {
-                Fetched(console);
-                Ui.Click(console, "toolStripButtonReport");
-                foreach (string[] report in new[] { new[] { "linkLabelInstance", "dataGridViewInstcfg", "Instances-Report" }, new[] { "linkLabelDatabase", "dataGridViewInst", "Databases-Report" } })
-                {
-                    string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xls");
-                    Ui.Answer(form => { Ui.Find<ComboBox>(form, box => box.Text == report[2]).Text = path; Ui.Press(form, "Save"); });
-                    LinkLabel link = Ui.Get<LinkLabel>(console, report[0]);
-                    link.GetType().GetMethod("OnLinkClicked", Ui.Members).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
+                string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xls");
+                Ui.Answer(form => { Ui.Find<ComboBox>(form, box => box.Text == report[2]).Text = path; Ui.Press(form, "Save"); });
+                LinkLabel link = Ui.Get<LinkLabel>(console, report[0]);
+                link.GetType().GetMethod("OnLinkClicked", Ui.Members).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
 
-                    DataGridView grid = Ui.Get<DataGridView>(console, report[1]);
-                    string[] lines = File.ReadAllLines(path);
-                    File.Delete(path);
-                    Assert.Equal(grid.Rows.Count + 1, lines.Length);
-                    Assert.Equal(string.Concat(grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Name != "blob").Select(c => c.Name + "\t")), lines[0]);
-                    Assert.StartsWith("localhost\tdb2inst1\t", lines[1]);
-                    Assert.DoesNotContain("Configuration", lines[1]);
-                }
+                DataGridView grid = Ui.Get<DataGridView>(console, report[1]);
+                string[] lines = File.ReadAllLines(path);
+                File.Delete(path);
+                Assert.Equal(grid.Rows.Count + 1, lines.Length);
+                Assert.Equal(string.Concat(grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Name != "blob").Select(c => c.Name + "\t")), lines[0]);
+                Assert.StartsWith("localhost\tdb2inst1\t", lines[1]);
+                Assert.DoesNotContain("Configuration", lines[1]);
             }
         });
     }

@@ -38,6 +38,12 @@ static class Ui
         if (failure != null) failure.Throw();
     }
 
+    // Runs a test against a console started on an empty registry.
+    public static void Run(Action<MainConsole.MainConsole> test)
+    {
+        Run(() => { using (MainConsole.MainConsole console = Start()) test(console); });
+    }
+
     // Starts the console, on an empty registry unless told to keep it.
     public static MainConsole.MainConsole Start(bool keepRegistry = false)
     {
