@@ -2388,42 +2388,44 @@ namespace MainConsole
                     String destination = savedb.FileName;
                     FileStream fs = null;
                     StreamWriter writedb = null;
-                    fs = new FileStream(destination, FileMode.OpenOrCreate, FileAccess.Write);
-                    writedb = new StreamWriter(fs);
-                    writedb.BaseStream.Seek(0, SeekOrigin.End);
-                    //Write Headers
-                    String line = "";
-                    for (int i = 0; i < dataGridViewInst.ColumnCount; i++)
+                    fs = new FileStream(destination, FileMode.Create, FileAccess.Write);
+                    using (writedb = new StreamWriter(fs))
                     {
-                        if (i != 3)//Dont take blob
+                        writedb.BaseStream.Seek(0, SeekOrigin.End);
+                        //Write Headers
+                        String line = "";
+                        for (int i = 0; i < dataGridViewInst.ColumnCount; i++)
                         {
-                            line = line + dataGridViewInst.Columns[i].Name.ToString() + '\t';
-                        }
-                    }
-
-                    writedb.WriteLine(line);
-                    writedb.BaseStream.Seek(0, SeekOrigin.End);
-
-                    //Write data
-                    for (int i = 0; i < dataGridViewInst.RowCount ; i++)
-                    {
-                        line = "";
-                        for (int j = 0; j < dataGridViewInst.ColumnCount; j++)
-                        {
-                            if (j != 3)//Dont take blob
+                            if (i != 3)//Dont take blob
                             {
-                                if (dataGridViewInst.Rows[i].Cells[j].Value != null)
-                                {
-                                    line = line + dataGridViewInst.Rows[i].Cells[j].Value.ToString() + '\t';
-                                }
-                                else
-                                { line = line + " " + '\t'; }
+                                line = line + dataGridViewInst.Columns[i].Name.ToString() + '\t';
                             }
                         }
+
                         writedb.WriteLine(line);
+                        writedb.BaseStream.Seek(0, SeekOrigin.End);
+
+                        //Write data
+                        for (int i = 0; i < dataGridViewInst.RowCount ; i++)
+                        {
+                            line = "";
+                            for (int j = 0; j < dataGridViewInst.ColumnCount; j++)
+                            {
+                                if (j != 3)//Dont take blob
+                                {
+                                    if (dataGridViewInst.Rows[i].Cells[j].Value != null)
+                                    {
+                                        line = line + dataGridViewInst.Rows[i].Cells[j].Value.ToString() + '\t';
+                                    }
+                                    else
+                                    { line = line + " " + '\t'; }
+                                }
+                            }
+                            writedb.WriteLine(line);
+                        }
+                        writedb.Flush();
+                        writedb.Close();
                     }
-                    writedb.Flush();
-                    writedb.Close();
                 }
             }
             catch (Exception ex)
@@ -2449,45 +2451,47 @@ namespace MainConsole
                     String destination = saveinst.FileName;
                     FileStream fs = null;
                     StreamWriter writeinst = null;
-                    fs = new FileStream(destination, FileMode.OpenOrCreate, FileAccess.Write);
-                    writeinst = new StreamWriter(fs);
-                    writeinst.BaseStream.Seek(0, SeekOrigin.End);
-                    //Write Headers
-                    String line = "";
-                    for (int i = 0; i < dataGridViewInstcfg.ColumnCount; i++)
+                    fs = new FileStream(destination, FileMode.Create, FileAccess.Write);
+                    using (writeinst = new StreamWriter(fs))
                     {
-                        if (i != 2)//Dont take blob
+                        writeinst.BaseStream.Seek(0, SeekOrigin.End);
+                        //Write Headers
+                        String line = "";
+                        for (int i = 0; i < dataGridViewInstcfg.ColumnCount; i++)
                         {
-                            line = line + dataGridViewInstcfg.Columns[i].Name.ToString() + '\t';
-                        }
-                    }
-
-                    writeinst.WriteLine(line);
-                    writeinst.BaseStream.Seek(0, SeekOrigin.End);
-
-                    //Write data
-                    for (int i = 0; i < dataGridViewInstcfg.RowCount; i++)
-                    {
-                        line = "";
-                        if (dataGridViewInstcfg.Rows[i].Cells.Count > 1)
-                        {
-                            for (int j = 0; j < dataGridViewInstcfg.ColumnCount; j++)
+                            if (i != 2)//Dont take blob
                             {
-                                if (j != 2)//Dont take blob
-                                {
-                                    if (dataGridViewInstcfg.Rows[i].Cells[j].Value != null)
-                                    {
-                                        line = line + dataGridViewInstcfg.Rows[i].Cells[j].Value.ToString() + '\t';
-                                    }
-                                    else
-                                    { line = line + " " + '\t'; }
-                                }
+                                line = line + dataGridViewInstcfg.Columns[i].Name.ToString() + '\t';
                             }
                         }
+
                         writeinst.WriteLine(line);
+                        writeinst.BaseStream.Seek(0, SeekOrigin.End);
+
+                        //Write data
+                        for (int i = 0; i < dataGridViewInstcfg.RowCount; i++)
+                        {
+                            line = "";
+                            if (dataGridViewInstcfg.Rows[i].Cells.Count > 1)
+                            {
+                                for (int j = 0; j < dataGridViewInstcfg.ColumnCount; j++)
+                                {
+                                    if (j != 2)//Dont take blob
+                                    {
+                                        if (dataGridViewInstcfg.Rows[i].Cells[j].Value != null)
+                                        {
+                                            line = line + dataGridViewInstcfg.Rows[i].Cells[j].Value.ToString() + '\t';
+                                        }
+                                        else
+                                        { line = line + " " + '\t'; }
+                                    }
+                                }
+                            }
+                            writeinst.WriteLine(line);
+                        }
+                        writeinst.Flush();
+                        writeinst.Close();
                     }
-                    writeinst.Flush();
-                    writeinst.Close();
                 }
             }
             catch (Exception ex)

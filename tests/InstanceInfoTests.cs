@@ -117,7 +117,8 @@ public class InstanceInfoTests
             foreach (string[] report in new[] { new[] { "linkLabelInstance", "dataGridViewInstcfg", "Instances-Report" }, new[] { "linkLabelDatabase", "dataGridViewInst", "Databases-Report" } })
             {
                 string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xls");
-                Ui.Answer(form => { Ui.Find<ComboBox>(form, box => box.Text == report[2]).Text = path; Ui.Press(form, "Save"); });
+                File.WriteAllText(path, "an older report\n");
+                Ui.Answer(form => { Ui.Find<ComboBox>(form, box => box.Text == report[2]).Text = path; Ui.Press(form, "Save"); }, Ui.Press("OK"));
                 LinkLabel link = Ui.Get<LinkLabel>(console, report[0]);
                 link.GetType().GetMethod("OnLinkClicked", Ui.Members).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
 
