@@ -1138,7 +1138,7 @@ namespace MainConsole
             {
                 getAllInstancees();
             }
-            else if (treeViewComparisions.SelectedNode.Level == 2)
+            else if (treeViewComparisions.SelectedNode.Level == 2 || treeViewComparisions.SelectedNode.Level == 3)
             {
                 InitiateSingleLoad();
             }           
