@@ -1704,12 +1704,15 @@ namespace MainConsole
                     }
                 }
 
-                dataGridViewInstcfg.Columns[0].Frozen  = true;
-                dataGridViewInstcfg.Columns[1].Frozen = true;
+                if (dataGridViewInst.Columns.Count > 0)
+                {
+                    dataGridViewInstcfg.Columns[0].Frozen  = true;
+                    dataGridViewInstcfg.Columns[1].Frozen = true;
 
-                dataGridViewInst.Columns[0].Frozen = true;
-                dataGridViewInst.Columns[1].Frozen = true;
-                dataGridViewInst.Columns[2].Frozen = true;
+                    dataGridViewInst.Columns[0].Frozen = true;
+                    dataGridViewInst.Columns[1].Frozen = true;
+                    dataGridViewInst.Columns[2].Frozen = true;
+                }
 
                 tabControlMain.TabPages.Clear();
                 this.tabControlMain.TabPages.Add(this.tabPageInstanceReport);
