@@ -30,6 +30,7 @@ namespace MainConsole
         public DataSet logs;
         public DataSet instlogs;
         public bool diagrunning;
+        public int diagloads;
         public bool nfyrunning;
         public delegate string Delegate(System.Windows.Forms.TreeNode name);
         public delegate string DelegateTwo(System.Windows.Forms.TreeNode name);
@@ -1884,6 +1885,7 @@ namespace MainConsole
                 {
                    
                     tnode = treeViewComparisions.SelectedNode.Parent;
+                    diagloads = diagloads + 1;
                     Delegate ratingwork = new Delegate(mainwork1);
                     AsyncCallback ratingcallback = new AsyncCallback(endwork1);
                     IAsyncResult jobresult = ratingwork.BeginInvoke(cnode, ratingcallback, ratingwork);
@@ -1909,10 +1911,13 @@ namespace MainConsole
         {
             try
             {
-                diagrunning = true;
-                readyfornext = false;
-                name.ImageIndex = 6;
-                name.SelectedImageIndex = 6;
+                this.Invoke((MethodInvoker)delegate
+                {
+                    diagrunning = true;
+                    readyfornext = false;
+                    name.ImageIndex = 6;
+                    name.SelectedImageIndex = 6;
+                });
 
                 loadlog(name);
             }
@@ -1922,17 +1927,21 @@ namespace MainConsole
             }
             finally
             {
-                diagrunning = false;
-                if (diagrunning == false && nfyrunning == false)
+                this.Invoke((MethodInvoker)delegate
                 {
+                    // other instances' loads may still run
+                    diagloads = diagloads - 1;
+                    diagrunning = diagloads > 0;
                     name.ImageIndex = 11;
                     name.SelectedImageIndex = 11;
-
-                    this.readyfornext = true;
-                    this.toolStripButtonRun.Enabled = true;
-                    this.ToolStripMenuItemDiagMessages.Enabled = true;
-                    this.ToolStripMenuItemGetDatabases.Enabled = true;
-                }
+                    if (diagrunning == false && nfyrunning == false)
+                    {
+                        this.readyfornext = true;
+                        this.toolStripButtonRun.Enabled = true;
+                        this.ToolStripMenuItemDiagMessages.Enabled = true;
+                        this.ToolStripMenuItemGetDatabases.Enabled = true;
+                    }
+                });
             }
             return string.Format("Hello {0}!", name);
         }        
@@ -2124,14 +2133,18 @@ namespace MainConsole
 
         private void loadlog(TreeNode instname)
         {
+            SshStream conn = null;
             try
             {
-                instname.Nodes[0].ImageIndex = 6;
-                instname.Nodes[0].SelectedImageIndex = 6;
-                this.toolStripButtonRun.Enabled = false;
-                this.toolStripButtonRemove.Enabled = false;
-                this.ToolStripMenuItemDiagMessages.Enabled = false;
-                this.ToolStripMenuItemGetDatabases.Enabled = false;
+                this.Invoke((MethodInvoker)delegate
+                {
+                    instname.Nodes[0].ImageIndex = 6;
+                    instname.Nodes[0].SelectedImageIndex = 6;
+                    this.toolStripButtonRun.Enabled = false;
+                    this.toolStripButtonRemove.Enabled = false;
+                    this.ToolStripMenuItemDiagMessages.Enabled = false;
+                    this.ToolStripMenuItemGetDatabases.Enabled = false;
+                });
 
                 String databases = "";
                 //GET LOGIN INFO
@@ -2148,11 +2161,12 @@ namespace MainConsole
                 String diagprompt = localKey.GetValue("prompt").ToString();
                 localKey.Close();
                 string buffer = "";
-                richTextBoxResponse.Text = " ";
-                SshStream conn = new SshStream(instname.Parent.Text, diaglogin, diagpassword);
+                this.Invoke((MethodInvoker)delegate { richTextBoxResponse.Text = " "; });
+                conn = new SshStream(instname.Parent.Text, diaglogin, diagpassword);
                 conn.RemoveTerminalEmulationCharacters = true;
                 conn.Write("db2 get dbm cfg");
                 bool done = true;
+                DateTime giveup = DateTime.Now.AddSeconds(30);
                         
                 while (done)
                 {
@@ -2163,6 +2177,10 @@ namespace MainConsole
                     {
                         done = false;
                     }
+                    else if (DateTime.Now > giveup)
+                    {
+                        throw new TimeoutException("No answer ending in the prompt \"" + diagprompt + "\" within 30 seconds");
+                    }
                     else
                     {
                         buffer = buffer + conn.ReadResponse();
@@ -2172,15 +2190,18 @@ namespace MainConsole
                 conn.Close();
                 conn.Dispose();
 
-            //Dataset-diag storage
-                if (this.logs.Tables.Contains(instname.Parent.Text + "-" + instname.Text + "-dbmcfg"))
+            //Dataset-diag storage, on the UI thread that reads it
+                this.Invoke((MethodInvoker)delegate
                 {
-                    this.logs.Tables.Remove(instname.Parent.Text + "-" + instname.Text + "-dbmcfg");
-                }
-                DataTable dbmtable = this.logs.Tables.Add(instname.Parent.Text + "-" + instname.Text + "-dbmcfg");
-                dbmtable.Columns.Add("blob");
-                dbmtable.Rows.Add(buffer);
-                PopulateInstInfo(instname);
+                    if (this.logs.Tables.Contains(instname.Parent.Text + "-" + instname.Text + "-dbmcfg"))
+                    {
+                        this.logs.Tables.Remove(instname.Parent.Text + "-" + instname.Text + "-dbmcfg");
+                    }
+                    DataTable dbmtable = this.logs.Tables.Add(instname.Parent.Text + "-" + instname.Text + "-dbmcfg");
+                    dbmtable.Columns.Add("blob");
+                    dbmtable.Rows.Add(buffer);
+                    PopulateInstInfo(instname);
+                });
 
                 conn = new SshStream(instname.Parent.Text, diaglogin, diagpassword);
                 conn.RemoveTerminalEmulationCharacters = true;
@@ -2188,6 +2209,7 @@ namespace MainConsole
                 conn.Flush();           
                 conn.Write("db2 list db directory");
                 done = true;
+                giveup = DateTime.Now.AddSeconds(30);
                 string temp = " ";
                 while (done)
                 {
@@ -2195,6 +2217,10 @@ namespace MainConsole
                     {
                         conn.Flush();
                         done = false;
+                    }
+                    else if (DateTime.Now > giveup)
+                    {
+                        throw new TimeoutException("No answer ending in the prompt \"" + diagprompt + "\" within 30 seconds");
                     }
                     else
                     {
@@ -2244,9 +2270,10 @@ namespace MainConsole
                         conn.Flush();
                         conn.Write("db2 get db cfg for '" + instname.Nodes[i].Text.Replace("'", "") + "'");
                         done = true;
+                        giveup = DateTime.Now.AddSeconds(30);
                         temp = "";
                         String nodest = instname.Nodes[i].Text;
-                        instname.Nodes[i].Text = instname.Nodes[i].Text + "(processing...)";
+                        this.Invoke((MethodInvoker)delegate { instname.Nodes[i].Text = nodest + "(processing...)"; });
                         while (done)
                         {
                             if (temp.Trim().EndsWith(diagprompt) && temp.Contains("Database Configuration") || temp.Trim().EndsWith(diagprompt) && temp.Contains("No start database manager command was issued"))
@@ -2254,25 +2281,33 @@ namespace MainConsole
                                 conn.Flush();
                                 done = false;
                             }
+                            else if (DateTime.Now > giveup)
+                            {
+                                this.Invoke((MethodInvoker)delegate { instname.Nodes[i].Text = nodest; });
+                                throw new TimeoutException("No answer ending in the prompt \"" + diagprompt + "\" within 30 seconds");
+                            }
                             else
                             {
                                 temp = temp + conn.ReadResponse();
                                 Thread.Sleep(1000);
                             }
                         }
-                        instname.Nodes[i].Text = nodest;
+                        this.Invoke((MethodInvoker)delegate { instname.Nodes[i].Text = nodest; });
                         conn.Close();
                         conn.Dispose();
 
 
                         //Dataset-diag storage
-                        if (this.logs.Tables.Contains(instname.Parent.Text + "-" + instname.Text + "-" + instname.Nodes[i].Text))
+                        this.Invoke((MethodInvoker)delegate
                         {
-                            this.logs.Tables.Remove(instname.Parent.Text + "-" + instname.Text + "-" + instname.Nodes[i].Text);
-                        }
-                        this.logs.Tables.Add(instname.Parent.Text + "-" + instname.Text + "-" + instname.Nodes[i].Text);
-                        this.logs.Tables[instname.Parent.Text + "-" + instname.Text + "-" + instname.Nodes[i].Text].Columns.Add("blob");
-                        this.logs.Tables[instname.Parent.Text + "-" + instname.Text + "-" + instname.Nodes[i].Text].Rows.Add(temp);
+                            if (this.logs.Tables.Contains(instname.Parent.Text + "-" + instname.Text + "-" + instname.Nodes[i].Text))
+                            {
+                                this.logs.Tables.Remove(instname.Parent.Text + "-" + instname.Text + "-" + instname.Nodes[i].Text);
+                            }
+                            this.logs.Tables.Add(instname.Parent.Text + "-" + instname.Text + "-" + instname.Nodes[i].Text);
+                            this.logs.Tables[instname.Parent.Text + "-" + instname.Text + "-" + instname.Nodes[i].Text].Columns.Add("blob");
+                            this.logs.Tables[instname.Parent.Text + "-" + instname.Text + "-" + instname.Nodes[i].Text].Rows.Add(temp);
+                        });
 
                     }
 
@@ -2281,19 +2316,29 @@ namespace MainConsole
 
                 if(databases.Trim().Length > 0)
                 {
-                    PopulateDBInfo(instname, databases);
+                    this.Invoke((MethodInvoker)delegate { PopulateDBInfo(instname, databases); });
                 }
             }
             catch (Exception ex)
             {
-                instname.Nodes[0].ImageIndex = 32;
-                instname.Nodes[0].SelectedImageIndex = 32;
+                this.Invoke((MethodInvoker)delegate
+                {
+                    instname.Nodes[0].ImageIndex = 32;
+                    instname.Nodes[0].SelectedImageIndex = 32;
+                });
                 MessageBox.Show(ex.Message);
             }
             finally
             {
-                instname.Nodes[0].ImageIndex = 32;
-                instname.Nodes[0].SelectedImageIndex = 32;
+                if (conn != null)
+                {
+                    conn.Dispose();
+                }
+                this.Invoke((MethodInvoker)delegate
+                {
+                    instname.Nodes[0].ImageIndex = 32;
+                    instname.Nodes[0].SelectedImageIndex = 32;
+                });
             }
         }
 

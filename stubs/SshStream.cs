@@ -2,7 +2,6 @@
 // uses to log in to an instance and talk to its shell. Only the members that the program
 // calls; the SSH work itself is handed on to the NuGet package SSH.NET (port 22).
 using System;
-using System.Text;
 using System.Text.RegularExpressions;
 using Renci.SshNet;
 
@@ -29,12 +28,10 @@ namespace Tamir.SharpSsh
             shell.WriteLine(command);
         }
 
-        // What the shell printed since the last read, waiting until there is some.
+        // What the shell printed since the last read; empty when it printed nothing more.
         public string ReadResponse()
         {
-            byte[] buffer = new byte[65536];
-            int count = shell.Read(buffer, 0, buffer.Length);
-            string response = Encoding.UTF8.GetString(buffer, 0, count) + shell.Read();
+            string response = shell.Read();
             return RemoveTerminalEmulationCharacters ? TerminalEmulationCharacters.Replace(response, "") : response;
         }
 

@@ -33,8 +33,14 @@ public class InstanceInfoTests
         Ui.Run(console =>
         {
             TreeNode instance = Instance(console, "db2inst1pw");
-            Ui.RightClick(console, instance, "ToolStripMenuItemGetDatabases");
-            Ui.Until(() => instance.ImageIndex == 11);
+            // As under a debugger: a control touched off the thread that made it throws.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                Ui.RightClick(console, instance, "ToolStripMenuItemGetDatabases");
+                Ui.Until(() => instance.ImageIndex == 11);
+            }
+            finally { Control.CheckForIllegalCrossThreadCalls = false; }
             Assert.Equal(new[] { "dbmcfg", "SAMPLE", "TESTDB" }, instance.Nodes.Cast<TreeNode>().Select(n => n.Text));
             Assert.Equal("32", console.logs.Tables["localhost-db2inst1-dbmcfg"].Rows[0]["(NUMDB)"]);
             Assert.Equal("5", console.logs.Tables["localhost-db2inst1-SAMPLE"].Rows[0]["(DFT_QUERYOPT)"]);
@@ -66,6 +72,33 @@ public class InstanceInfoTests
             Assert.Contains("Permission denied", said);
             Assert.Equal(32, instance.Nodes.Cast<TreeNode>().Single().ImageIndex);
             Assert.True(console.readyfornext);
+        });
+    }
+
+    [Fact]
+    public void RunOnAServerStaysOffTillItsLastLoadEndsAndAPromptThatNeverComesIsGivenUp()
+    {
+        Ui.Run(console =>
+        {
+            TreeNode first = Instance(console, "db2inst1pw");
+            TreeNode second = ConsoleTests.AddInstance(console, first.Parent, "db2inst2");
+            Ui.Select(console, second);
+            Ui.Click(console, "buttonDBEdit");
+            Ui.Get<TextBox>(console, "textBoxUser").Text = "db2inst1";
+            Ui.Get<TextBox>(console, "textBoxPassword").Text = "db2inst1pw";
+            Ui.Get<TextBox>(console, "textBoxPrompt").Text = ">";
+            Ui.Click(console, "buttonDBSave");
+            ToolStripButton run = Ui.Get<ToolStripButton>(console, "toolStripButtonRun");
+            string said = null;
+            Ui.Answer(Ui.Press("OK", text => said = text));
+            Ui.Select(console, first.Parent);
+            Ui.Click(console, "toolStripButtonRun");
+            Ui.Until(() => first.ImageIndex == 11);
+            Assert.Equal(6, second.ImageIndex);
+            Assert.False(run.Enabled);
+            Ui.Until(() => said != null && second.ImageIndex == 11);
+            Assert.Contains("prompt \">\"", said);
+            Assert.True(run.Enabled);
         });
     }
 
