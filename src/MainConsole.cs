@@ -1329,16 +1329,16 @@ namespace MainConsole
 
             for (int i = 0; i <= serverskey.Length - 1; i++)
             {
-                servers.Nodes.Add(serverskey[i].ToString());
+                servers.Nodes.Add(serverskey[i]);
                 servers.Nodes[i].ImageIndex = 0;
                 servers.Nodes[i].SelectedImageIndex = 0;
 
-                RegistryKey serverKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + serverskey[i].ToString(), false);
+                RegistryKey serverKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + serverskey[i], false);
                 String[] instanceskey = serverKey.GetSubKeyNames();
 
                 for (int l = 0; l < instanceskey.Length; l++)
                 {
-                    servers.Nodes[i].Nodes.Add(instanceskey[l].ToString());
+                    servers.Nodes[i].Nodes.Add(instanceskey[l]);
                     servers.Nodes[i].Nodes[l].ImageIndex = 1;
                     servers.Nodes[i].Nodes[l].SelectedImageIndex = 1;
                     servers.Nodes[i].Nodes[l].Nodes.Add("dbmcfg");
@@ -1448,7 +1448,7 @@ namespace MainConsole
                             servers.LastNode.SelectedImageIndex = 0;
 
                             RegistryKey slocalKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers", true);
-                            slocalKey.CreateSubKey(enterservername.ServerName.ToString());
+                            slocalKey.CreateSubKey(enterservername.ServerName);
                             slocalKey.Close();
                         }
                     }
@@ -1499,13 +1499,13 @@ namespace MainConsole
                             newNode.LastNode.Nodes[0].SelectedImageIndex = 32;
 
                             RegistryKey localKeytwo = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + treeViewComparisions.SelectedNode.Text, true);
-                            localKeytwo.CreateSubKey(enterinstancename.InstanceName.ToString());
+                            localKeytwo.CreateSubKey(enterinstancename.InstanceName);
                             localKeytwo.Close();
 
 
                             RegistryKey slocalKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + treeViewComparisions.SelectedNode.Text + @"\" + enterinstancename.InstanceName, true);
                             Encryptor instencryptor = new Encryptor(EncryptionAlgorithm.TripleDes);
-                            Byte[] instInbytes = System.Text.Encoding.ASCII.GetBytes(enterinstancename.InstanceName.ToString());
+                            Byte[] instInbytes = System.Text.Encoding.ASCII.GetBytes(enterinstancename.InstanceName);
                             Byte[] pwdInbytes = System.Text.Encoding.ASCII.GetBytes("temp");
                             Byte[] treehash = System.Text.Encoding.ASCII.GetBytes("KEYPLACEHOLDER16");
                             Byte[] instencryptedBytes = instencryptor.Encrypt(instInbytes, treehash, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
@@ -1558,7 +1558,7 @@ namespace MainConsole
                     if (!(treeViewComparisions.SelectedNode.Parent.ImageIndex == 6 && treeViewComparisions.SelectedNode.Parent.SelectedImageIndex == 6))
                     {
                         TreeNode diagnode = treeViewComparisions.SelectedNode.Parent;
-                        this.load(diagnode as TreeNode, "dbmcfg");
+                        this.load(diagnode, "dbmcfg");
                     }
 
                 }
@@ -1722,7 +1722,7 @@ namespace MainConsole
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -1871,7 +1871,7 @@ namespace MainConsole
                 {
 
                     TreeNode instnode = servers.Nodes[i];
-                    this.load(instnode as TreeNode, "getdb");
+                    this.load(instnode, "getdb");
 
                 }
             }
@@ -1951,7 +1951,7 @@ namespace MainConsole
         {
             try
             {
-                ISynchronizeInvoke invoke = this as ISynchronizeInvoke;
+                ISynchronizeInvoke invoke = this;
                 if (invoke.InvokeRequired)
                 {
                     AsyncCallback ratingcallback = new AsyncCallback(endwork1);
@@ -1985,14 +1985,14 @@ namespace MainConsole
                         Boolean dbexists = false;
                         for (int l = 0; l < nodetoadddatabases.Nodes.Count; l++)
                         {
-                            if (nodetoadddatabases.Nodes[l].Text == sep[udb].Trim().ToString())
+                            if (nodetoadddatabases.Nodes[l].Text == sep[udb].Trim())
                             {
                                 dbexists = true;
                             }
                         }
                         if (dbexists == false)
                         {
-                            nodetoadddatabases.Nodes.Add(sep[udb].Trim().ToString());
+                            nodetoadddatabases.Nodes.Add(sep[udb].Trim());
                             nodetoadddatabases.LastNode.ImageIndex = 35;
                             nodetoadddatabases.LastNode.SelectedImageIndex = 35;
                             nodetoadddatabases.LastNode.Expand();
@@ -2027,7 +2027,7 @@ namespace MainConsole
                         {
                             logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Columns.Add(cols[cols.Length - 2], typeof(string));
                             int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Columns.Count;
-                            logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Rows[0][cols[cols.Length - 2].ToString()] = " ";
+                            logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Rows[0][cols[cols.Length - 2]] = " ";
                             if (!col.Contains(cols[cols.Length - 2]))
                             {
                                 col = col + "^" + cols[cols.Length - 2];
@@ -2037,7 +2037,7 @@ namespace MainConsole
                         {
                             logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Columns.Add(cols[cols.Length - 4]);
                             int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Columns.Count;
-                            logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Rows[0][cols[cols.Length - 4].ToString()] = cols[cols.Length - 1].ToString();
+                            logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Rows[0][cols[cols.Length - 4]] = cols[cols.Length - 1];
                             if (!col.Contains(cols[cols.Length - 4]))
                             {
                                 col = col + "^" + cols[cols.Length - 4];
@@ -2047,7 +2047,7 @@ namespace MainConsole
                         {
                             logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Columns.Add(cols[cols.Length - 3]);
                             int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Columns.Count;
-                            logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Rows[0][cols[cols.Length - 3].ToString()] = cols[cols.Length - 1].ToString();
+                            logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Rows[0][cols[cols.Length - 3]] = cols[cols.Length - 1];
                             if (!col.Contains(cols[cols.Length - 3]))
                             {
                                 col = col + "^" + cols[cols.Length - 3];
@@ -2072,13 +2072,13 @@ namespace MainConsole
                 {
                     if (sep[udb].Trim().Length > 0)
                     {
-                        if (logs.Tables.Contains(nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim().ToString()))
+                        if (logs.Tables.Contains(nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()))
                         {
-                            logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim().ToString()].Columns.Add("Database", typeof(string));
-                            int x = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim().ToString()].Columns.Count;
-                            logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim().ToString()].Rows[0]["Database"] = sep[udb].Trim().ToString();
+                            logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Add("Database", typeof(string));
+                            int x = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Count;
+                            logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Rows[0]["Database"] = sep[udb].Trim();
 
-                            String[] scopes = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim().ToString()].Rows[0].ItemArray[0].ToString().Split('\n');
+                            String[] scopes = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Rows[0].ItemArray[0].ToString().Split('\n');
                             Boolean begin = false;
                             for (int i = 0; i < scopes.Length; i++)
                             {
@@ -2094,9 +2094,9 @@ namespace MainConsole
                                     string[] cols = scopes[i].Trim().Split(' ');
                                     if (cols[cols.Length - 1].Trim() == "=")
                                     {
-                                        logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim().ToString()].Columns.Add(cols[cols.Length - 2], typeof(string));
-                                        int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim().ToString()].Columns.Count;
-                                        logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim().ToString()].Rows[0][cols[cols.Length - 2].ToString()] = " ";
+                                        logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Add(cols[cols.Length - 2], typeof(string));
+                                        int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Count;
+                                        logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Rows[0][cols[cols.Length - 2]] = " ";
                                         if (!col.Contains(cols[cols.Length - 2]))
                                         {
                                             col = col + "^" + cols[cols.Length - 2];
@@ -2104,9 +2104,9 @@ namespace MainConsole
                                     }
                                     else if (cols[cols.Length - 3].Trim() == "=")
                                     {
-                                        logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim().ToString()].Columns.Add(cols[cols.Length - 4]);
-                                        int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim().ToString()].Columns.Count;
-                                        logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim().ToString()].Rows[0][cols[cols.Length - 4].ToString()] = cols[cols.Length - 1].ToString();
+                                        logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Add(cols[cols.Length - 4]);
+                                        int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Count;
+                                        logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Rows[0][cols[cols.Length - 4]] = cols[cols.Length - 1];
                                         if (!col.Contains(cols[cols.Length - 4]))
                                         {
                                             col = col + "^" + cols[cols.Length - 4];
@@ -2114,9 +2114,9 @@ namespace MainConsole
                                     }
                                     else
                                     {
-                                        logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim().ToString()].Columns.Add(cols[cols.Length - 3]);
-                                        int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim().ToString()].Columns.Count;
-                                        logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim().ToString()].Rows[0][cols[cols.Length - 3].ToString()] = cols[cols.Length - 1].ToString();
+                                        logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Add(cols[cols.Length - 3]);
+                                        int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Count;
+                                        logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Rows[0][cols[cols.Length - 3]] = cols[cols.Length - 1];
                                         if (!col.Contains(cols[cols.Length - 3]))
                                         {
                                             col = col + "^" + cols[cols.Length - 3];
@@ -2391,7 +2391,7 @@ namespace MainConsole
         {
             try
             {
-                ISynchronizeInvoke invoke = this as ISynchronizeInvoke;
+                ISynchronizeInvoke invoke = this;
                 if (invoke.InvokeRequired)
                 {
                     AsyncCallback ratingcallback = new AsyncCallback(endwork2);
@@ -2446,7 +2446,7 @@ namespace MainConsole
                         {
                             if (i != 3)//Dont take blob
                             {
-                                line = line + dataGridViewInst.Columns[i].Name.ToString() + '\t';
+                                line = line + dataGridViewInst.Columns[i].Name + '\t';
                             }
                         }
 
@@ -2478,7 +2478,7 @@ namespace MainConsole
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -2509,7 +2509,7 @@ namespace MainConsole
                         {
                             if (i != 2)//Dont take blob
                             {
-                                line = line + dataGridViewInstcfg.Columns[i].Name.ToString() + '\t';
+                                line = line + dataGridViewInstcfg.Columns[i].Name + '\t';
                             }
                         }
 
@@ -2544,7 +2544,7 @@ namespace MainConsole
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString());
+                MessageBox.Show(ex.Message);
             }
         }
 
