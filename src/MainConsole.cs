@@ -1888,14 +1888,14 @@ namespace MainConsole
                     diagloads = diagloads + 1;
                     Delegate ratingwork = new Delegate(mainwork1);
                     AsyncCallback ratingcallback = new AsyncCallback(endwork1);
-                    IAsyncResult jobresult = ratingwork.BeginInvoke(cnode, ratingcallback, ratingwork);
+                    ratingwork.BeginInvoke(cnode, ratingcallback, ratingwork);
                 }
                 else if (level == "getdb")
                 {
                     tnode = treeViewComparisions.SelectedNode.Parent;
                     DelegateTwo ratingwork = new DelegateTwo(mainwork2);
                     AsyncCallback ratingcallback = new AsyncCallback(endwork2);
-                    IAsyncResult jobresult = ratingwork.BeginInvoke(cnode, ratingcallback, ratingwork);
+                    ratingwork.BeginInvoke(cnode, ratingcallback, ratingwork);
                 }          
 
             }
@@ -1960,7 +1960,7 @@ namespace MainConsole
                 }
 
                 Delegate ratingwork = (Delegate)iar.AsyncState;
-                string ratingresult = ratingwork.EndInvoke(iar);
+                ratingwork.EndInvoke(iar);
             }
             catch (Exception ex)
             {
@@ -2026,7 +2026,6 @@ namespace MainConsole
                         if (cols[cols.Length - 1].Trim() == "=")
                         {
                             logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Columns.Add(cols[cols.Length - 2], typeof(string));
-                            int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Columns.Count;
                             logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Rows[0][cols[cols.Length - 2]] = " ";
                             if (!col.Contains(cols[cols.Length - 2]))
                             {
@@ -2036,7 +2035,6 @@ namespace MainConsole
                         else if (cols[cols.Length - 3].Trim() == "=")
                         {
                             logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Columns.Add(cols[cols.Length - 4]);
-                            int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Columns.Count;
                             logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Rows[0][cols[cols.Length - 4]] = cols[cols.Length - 1];
                             if (!col.Contains(cols[cols.Length - 4]))
                             {
@@ -2046,7 +2044,6 @@ namespace MainConsole
                         else
                         {
                             logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Columns.Add(cols[cols.Length - 3]);
-                            int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Columns.Count;
                             logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-dbmcfg"].Rows[0][cols[cols.Length - 3]] = cols[cols.Length - 1];
                             if (!col.Contains(cols[cols.Length - 3]))
                             {
@@ -2075,7 +2072,6 @@ namespace MainConsole
                         if (logs.Tables.Contains(nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()))
                         {
                             logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Add("Database", typeof(string));
-                            int x = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Count;
                             logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Rows[0]["Database"] = sep[udb].Trim();
 
                             String[] scopes = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Rows[0].ItemArray[0].ToString().Split('\n');
@@ -2095,7 +2091,6 @@ namespace MainConsole
                                     if (cols[cols.Length - 1].Trim() == "=")
                                     {
                                         logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Add(cols[cols.Length - 2], typeof(string));
-                                        int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Count;
                                         logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Rows[0][cols[cols.Length - 2]] = " ";
                                         if (!col.Contains(cols[cols.Length - 2]))
                                         {
@@ -2105,7 +2100,6 @@ namespace MainConsole
                                     else if (cols[cols.Length - 3].Trim() == "=")
                                     {
                                         logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Add(cols[cols.Length - 4]);
-                                        int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Count;
                                         logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Rows[0][cols[cols.Length - 4]] = cols[cols.Length - 1];
                                         if (!col.Contains(cols[cols.Length - 4]))
                                         {
@@ -2115,7 +2109,6 @@ namespace MainConsole
                                     else
                                     {
                                         logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Add(cols[cols.Length - 3]);
-                                        int x1 = logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Columns.Count;
                                         logs.Tables[nodetoadddatabases.Parent.Text + "-" + nodetoadddatabases.Text + "-" + sep[udb].Trim()].Rows[0][cols[cols.Length - 3]] = cols[cols.Length - 1];
                                         if (!col.Contains(cols[cols.Length - 3]))
                                         {
@@ -2400,7 +2393,7 @@ namespace MainConsole
                 }
 
                 DelegateTwo ratingwork = (DelegateTwo)iar.AsyncState;
-                string ratingresult = ratingwork.EndInvoke(iar);
+                ratingwork.EndInvoke(iar);
             }
             catch (Exception ex)
             {
@@ -2434,10 +2427,8 @@ namespace MainConsole
                 if (result == DialogResult.OK)
                 {
                     String destination = savedb.FileName;
-                    FileStream fs = null;
-                    StreamWriter writedb = null;
-                    fs = new FileStream(destination, FileMode.Create, FileAccess.Write);
-                    using (writedb = new StreamWriter(fs))
+                    FileStream fs = new FileStream(destination, FileMode.Create, FileAccess.Write);
+                    using (StreamWriter writedb = new StreamWriter(fs))
                     {
                         writedb.BaseStream.Seek(0, SeekOrigin.End);
                         //Write Headers
@@ -2497,10 +2488,8 @@ namespace MainConsole
                 if (result == DialogResult.OK)
                 {
                     String destination = saveinst.FileName;
-                    FileStream fs = null;
-                    StreamWriter writeinst = null;
-                    fs = new FileStream(destination, FileMode.Create, FileAccess.Write);
-                    using (writeinst = new StreamWriter(fs))
+                    FileStream fs = new FileStream(destination, FileMode.Create, FileAccess.Write);
+                    using (StreamWriter writeinst = new StreamWriter(fs))
                     {
                         writeinst.BaseStream.Seek(0, SeekOrigin.End);
                         //Write Headers
