@@ -16,7 +16,7 @@ namespace MainConsole
 {
 	public class MainConsole : System.Windows.Forms.Form { 
 
-		private System.Windows.Forms.TreeView treeViewComparisions;
+		private System.Windows.Forms.TreeView treeViewServers;
 		private System.Windows.Forms.ImageList imageListMain;
         private System.Windows.Forms.Splitter splitterSQLCheck;
         private System.ComponentModel.IContainer components;
@@ -133,7 +133,7 @@ namespace MainConsole
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
-            this.treeViewComparisions = new System.Windows.Forms.TreeView();
+            this.treeViewServers = new System.Windows.Forms.TreeView();
             this.imageListMain = new System.Windows.Forms.ImageList(this.components);
             this.splitterSQLCheck = new System.Windows.Forms.Splitter();
             this.panelLogin = new System.Windows.Forms.Panel();
@@ -213,23 +213,23 @@ namespace MainConsole
             this.contextMenuStripAddedServers.SuspendLayout();
             this.SuspendLayout();
             // 
-            // treeViewComparisions
+            // treeViewServers
             // 
-            this.treeViewComparisions.BackColor = System.Drawing.Color.White;
-            this.treeViewComparisions.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.treeViewComparisions.Dock = System.Windows.Forms.DockStyle.Left;
-            this.treeViewComparisions.HideSelection = false;
-            this.treeViewComparisions.ImageIndex = 0;
-            this.treeViewComparisions.ImageList = this.imageListMain;
-            this.treeViewComparisions.ItemHeight = 17;
-            this.treeViewComparisions.LineColor = System.Drawing.Color.CornflowerBlue;
-            this.treeViewComparisions.Location = new System.Drawing.Point(0, 63);
-            this.treeViewComparisions.Name = "treeViewComparisions";
-            this.treeViewComparisions.SelectedImageIndex = 0;
-            this.treeViewComparisions.Size = new System.Drawing.Size(180, 406);
-            this.treeViewComparisions.TabIndex = 2;
-            this.treeViewComparisions.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeViewComparisions_AfterSelect);
-            this.treeViewComparisions.MouseUp += new System.Windows.Forms.MouseEventHandler(this.treeViewComparisions_MouseUp);
+            this.treeViewServers.BackColor = System.Drawing.Color.White;
+            this.treeViewServers.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.treeViewServers.Dock = System.Windows.Forms.DockStyle.Left;
+            this.treeViewServers.HideSelection = false;
+            this.treeViewServers.ImageIndex = 0;
+            this.treeViewServers.ImageList = this.imageListMain;
+            this.treeViewServers.ItemHeight = 17;
+            this.treeViewServers.LineColor = System.Drawing.Color.CornflowerBlue;
+            this.treeViewServers.Location = new System.Drawing.Point(0, 63);
+            this.treeViewServers.Name = "treeViewServers";
+            this.treeViewServers.SelectedImageIndex = 0;
+            this.treeViewServers.Size = new System.Drawing.Size(180, 406);
+            this.treeViewServers.TabIndex = 2;
+            this.treeViewServers.AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.treeViewServers_AfterSelect);
+            this.treeViewServers.MouseUp += new System.Windows.Forms.MouseEventHandler(this.treeViewServers_MouseUp);
             // 
             // imageListMain
             // 
@@ -906,7 +906,7 @@ namespace MainConsole
             this.ClientSize = new System.Drawing.Size(713, 491);
             this.Controls.Add(this.panelBack);
             this.Controls.Add(this.splitterSQLCheck);
-            this.Controls.Add(this.treeViewComparisions);
+            this.Controls.Add(this.treeViewServers);
             this.Controls.Add(this.statusStrip1);
             this.Controls.Add(this.toolStripMain);
             this.Controls.Add(this.menuStrip1);
@@ -971,39 +971,39 @@ namespace MainConsole
         {
             persistconnectioninfo();
         }
-		private void treeViewComparisions_MouseUp (object sender, System.Windows.Forms.MouseEventArgs e)
+		private void treeViewServers_MouseUp (object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			try
 			{				
 				if(e.Button == MouseButtons.Right)
 				{
-                    this.treeViewComparisions.SelectedNode = this.treeViewComparisions.GetNodeAt(e.X,e.Y);
-                    if (treeViewComparisions.SelectedNode == null) { return; }
-                    if (treeViewComparisions.SelectedNode.Text =="Servers" && treeViewComparisions.SelectedNode.Level ==0)
+                    this.treeViewServers.SelectedNode = this.treeViewServers.GetNodeAt(e.X,e.Y);
+                    if (treeViewServers.SelectedNode == null) { return; }
+                    if (treeViewServers.SelectedNode.Text =="Servers" && treeViewServers.SelectedNode.Level ==0)
                     {
-                        this.treeViewComparisions.SelectedNode = this.treeViewComparisions.GetNodeAt(e.X,e.Y);
+                        this.treeViewServers.SelectedNode = this.treeViewServers.GetNodeAt(e.X,e.Y);
                         Point pt = new Point(e.X,e.Y);
-                        TreeNode server = treeViewComparisions.GetNodeAt(pt);
+                        TreeNode server = treeViewServers.GetNodeAt(pt);
                         if(server == null ) { return; }
 
-                        Point screenPoint = treeViewComparisions.PointToScreen(pt);
+                        Point screenPoint = treeViewServers.PointToScreen(pt);
                         Point local = this.PointToClient(screenPoint);
                         this.contextMenuStripServers.Show(this, local);
                     }
-                    else if (treeViewComparisions.SelectedNode.Parent.Text == "Servers" && treeViewComparisions.SelectedNode.Level == 1)
+                    else if (treeViewServers.SelectedNode.Parent.Text == "Servers" && treeViewServers.SelectedNode.Level == 1)
                     {
-                        this.treeViewComparisions.SelectedNode = this.treeViewComparisions.GetNodeAt(e.X, e.Y);
+                        this.treeViewServers.SelectedNode = this.treeViewServers.GetNodeAt(e.X, e.Y);
                         Point pt = new Point(e.X, e.Y);
-                        TreeNode server = treeViewComparisions.GetNodeAt(pt);
+                        TreeNode server = treeViewServers.GetNodeAt(pt);
                         if (server == null) { return; }
 
-                        Point screenPoint = treeViewComparisions.PointToScreen(pt);
+                        Point screenPoint = treeViewServers.PointToScreen(pt);
                         Point local = this.PointToClient(screenPoint);
                         
                         Boolean active = false;
-                        for (int i = 0; i < treeViewComparisions.SelectedNode.Nodes.Count; i++)
+                        for (int i = 0; i < treeViewServers.SelectedNode.Nodes.Count; i++)
                         {
-                            if (treeViewComparisions.SelectedNode.Nodes[i].ImageIndex == 6 && treeViewComparisions.SelectedNode.Nodes[i].SelectedImageIndex == 6)
+                            if (treeViewServers.SelectedNode.Nodes[i].ImageIndex == 6 && treeViewServers.SelectedNode.Nodes[i].SelectedImageIndex == 6)
                             {
                                 active = true;
                             }
@@ -1016,16 +1016,16 @@ namespace MainConsole
                         
                         this.contextMenuStripAddedServers.Show(this, local);
                     }
-                    else if (treeViewComparisions.SelectedNode.Parent.Parent.Text == "Servers" && treeViewComparisions.SelectedNode.Level == 2)
+                    else if (treeViewServers.SelectedNode.Parent.Parent.Text == "Servers" && treeViewServers.SelectedNode.Level == 2)
                     {
-                        this.treeViewComparisions.SelectedNode = this.treeViewComparisions.GetNodeAt(e.X, e.Y);
+                        this.treeViewServers.SelectedNode = this.treeViewServers.GetNodeAt(e.X, e.Y);
                         Point pt = new Point(e.X, e.Y);
-                        TreeNode server = treeViewComparisions.GetNodeAt(pt);
+                        TreeNode server = treeViewServers.GetNodeAt(pt);
                         if (server == null) { return; }
 
-                        Point screenPoint = treeViewComparisions.PointToScreen(pt);
+                        Point screenPoint = treeViewServers.PointToScreen(pt);
                         Point local = this.PointToClient(screenPoint);
-                        if (treeViewComparisions.SelectedNode.ImageIndex == 6 && treeViewComparisions.SelectedNode.SelectedImageIndex == 6)
+                        if (treeViewServers.SelectedNode.ImageIndex == 6 && treeViewServers.SelectedNode.SelectedImageIndex == 6)
                         {
                             this.ToolStripMenuItemRemoveInstance.Enabled = false;
                         }
@@ -1033,14 +1033,14 @@ namespace MainConsole
                         { this.ToolStripMenuItemRemoveInstance.Enabled = true; }
                         this.contextMenuStripInstance.Show(this, local);
                     }
-                    else if (treeViewComparisions.SelectedNode.Parent.Parent.Parent.Text == "Servers" && treeViewComparisions.SelectedNode.Level == 3)
+                    else if (treeViewServers.SelectedNode.Parent.Parent.Parent.Text == "Servers" && treeViewServers.SelectedNode.Level == 3)
                     {
-                        this.treeViewComparisions.SelectedNode = this.treeViewComparisions.GetNodeAt(e.X, e.Y);
+                        this.treeViewServers.SelectedNode = this.treeViewServers.GetNodeAt(e.X, e.Y);
                         Point pt = new Point(e.X, e.Y);
-                        TreeNode server = treeViewComparisions.GetNodeAt(pt);
+                        TreeNode server = treeViewServers.GetNodeAt(pt);
                         if (server == null) { return; }
 
-                        Point screenPoint = treeViewComparisions.PointToScreen(pt);
+                        Point screenPoint = treeViewServers.PointToScreen(pt);
                         Point local = this.PointToClient(screenPoint);
                         this.contextMenuStripDiag.Show(this, local);
                     }
@@ -1053,25 +1053,25 @@ namespace MainConsole
 			}
 		}
 
-		private void treeViewComparisions_AfterSelect (object sender, System.Windows.Forms.TreeViewEventArgs e)
+		private void treeViewServers_AfterSelect (object sender, System.Windows.Forms.TreeViewEventArgs e)
 		{
 			try
 			{
                 manageRightPane();
 
 
-                if (treeViewComparisions.SelectedNode.Text == "Servers" && treeViewComparisions.SelectedNode.Level == 0)
+                if (treeViewServers.SelectedNode.Text == "Servers" && treeViewServers.SelectedNode.Level == 0)
                 {
                     this.toolStripButtonAdd.Enabled = true;
                 }
-                else if (treeViewComparisions.SelectedNode.Text.StartsWith("dbmcfg") && treeViewComparisions.SelectedNode.Level == 3)
+                else if (treeViewServers.SelectedNode.Text.StartsWith("dbmcfg") && treeViewServers.SelectedNode.Level == 3)
                 {
                     if (this.readyfornext)
                     { this.toolStripButtonRun.Enabled = true; }
 
-                    if (logs.Tables.Contains(treeViewComparisions.SelectedNode.Parent.Parent.Text + "-" + treeViewComparisions.SelectedNode.Parent.Text + "-dbmcfg"))
+                    if (logs.Tables.Contains(treeViewServers.SelectedNode.Parent.Parent.Text + "-" + treeViewServers.SelectedNode.Parent.Text + "-dbmcfg"))
                     {
-                        richTextBoxResponse.Text = logs.Tables[treeViewComparisions.SelectedNode.Parent.Parent.Text + "-" + treeViewComparisions.SelectedNode.Parent.Text + "-dbmcfg"].Rows[0].ItemArray[0].ToString();
+                        richTextBoxResponse.Text = logs.Tables[treeViewServers.SelectedNode.Parent.Parent.Text + "-" + treeViewServers.SelectedNode.Parent.Text + "-dbmcfg"].Rows[0].ItemArray[0].ToString();
                     }
                     else
                     {
@@ -1079,14 +1079,14 @@ namespace MainConsole
                     }
 
                 }
-                else if (treeViewComparisions.SelectedNode.Level == 3)
+                else if (treeViewServers.SelectedNode.Level == 3)
                 {
                     if (this.readyfornext)
                     { this.toolStripButtonRun.Enabled = true; }
 
-                    if (logs.Tables.Contains(treeViewComparisions.SelectedNode.Parent.Parent.Text + "-" + treeViewComparisions.SelectedNode.Parent.Text + "-" + treeViewComparisions.SelectedNode.Text))
+                    if (logs.Tables.Contains(treeViewServers.SelectedNode.Parent.Parent.Text + "-" + treeViewServers.SelectedNode.Parent.Text + "-" + treeViewServers.SelectedNode.Text))
                     {
-                        richTextBoxResponse.Text = logs.Tables[treeViewComparisions.SelectedNode.Parent.Parent.Text + "-" + treeViewComparisions.SelectedNode.Parent.Text + "-" + treeViewComparisions.SelectedNode.Text].Rows[0].ItemArray[0].ToString();
+                        richTextBoxResponse.Text = logs.Tables[treeViewServers.SelectedNode.Parent.Parent.Text + "-" + treeViewServers.SelectedNode.Parent.Text + "-" + treeViewServers.SelectedNode.Text].Rows[0].ItemArray[0].ToString();
                     }
                     else
                     {
@@ -1094,12 +1094,12 @@ namespace MainConsole
                     }
                     
                 }
-                else if (treeViewComparisions.SelectedNode.Parent.Text == "Servers")
+                else if (treeViewServers.SelectedNode.Parent.Text == "Servers")
                 {
                     Boolean active = false;
-                    for (int i = 0; i < treeViewComparisions.SelectedNode.Nodes.Count; i++)
+                    for (int i = 0; i < treeViewServers.SelectedNode.Nodes.Count; i++)
                     {
-                        if (treeViewComparisions.SelectedNode.Nodes[i].ImageIndex == 6 && treeViewComparisions.SelectedNode.Nodes[i].SelectedImageIndex == 6)
+                        if (treeViewServers.SelectedNode.Nodes[i].ImageIndex == 6 && treeViewServers.SelectedNode.Nodes[i].SelectedImageIndex == 6)
                         {
                             active = true;
                         }
@@ -1113,9 +1113,9 @@ namespace MainConsole
                     this.toolStripButtonAdd.Enabled = true;
                     this.toolStripButtonRun.Enabled = true;
                 }
-                else if (treeViewComparisions.SelectedNode.Parent.Parent.Text == "Servers")
+                else if (treeViewServers.SelectedNode.Parent.Parent.Text == "Servers")
                 {
-                    if (treeViewComparisions.SelectedNode.ImageIndex == 6 && treeViewComparisions.SelectedNode.SelectedImageIndex == 6)
+                    if (treeViewServers.SelectedNode.ImageIndex == 6 && treeViewServers.SelectedNode.SelectedImageIndex == 6)
                     {
                         this.toolStripButtonRemove.Enabled = false;
                     }
@@ -1135,11 +1135,11 @@ namespace MainConsole
 
         private void toolStripButtonRun_Click(object sender, EventArgs e)
         {
-            if (treeViewComparisions.SelectedNode.Level == 1)
+            if (treeViewServers.SelectedNode.Level == 1)
             {
                 getAllInstancees();
             }
-            else if (treeViewComparisions.SelectedNode.Level == 2 || treeViewComparisions.SelectedNode.Level == 3)
+            else if (treeViewServers.SelectedNode.Level == 2 || treeViewServers.SelectedNode.Level == 3)
             {
                 InitiateSingleLoad();
             }           
@@ -1156,11 +1156,11 @@ namespace MainConsole
         {
   			try
 			{
-                if (treeViewComparisions.SelectedNode.Text == "Servers" && treeViewComparisions.SelectedNode.Level == 0)
+                if (treeViewServers.SelectedNode.Text == "Servers" && treeViewServers.SelectedNode.Level == 0)
                 {
                     NewServer();
                 }
-                else if (treeViewComparisions.SelectedNode.Parent.Text == "Servers" && treeViewComparisions.SelectedNode.Level == 1)
+                else if (treeViewServers.SelectedNode.Parent.Text == "Servers" && treeViewServers.SelectedNode.Level == 1)
                 {
                     NewInstance();
                 }
@@ -1174,18 +1174,18 @@ namespace MainConsole
         {
             try
             {
-                if (treeViewComparisions.SelectedNode.Parent.Text == "Servers" && treeViewComparisions.SelectedNode.Level == 1)
+                if (treeViewServers.SelectedNode.Parent.Text == "Servers" && treeViewServers.SelectedNode.Level == 1)
                 {
                     if (MessageBox.Show("Are you sure, you want to Remove?", "Confirmation", System.Windows.Forms.MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
-                        RemoveServer(this.treeViewComparisions.SelectedNode);
+                        RemoveServer(this.treeViewServers.SelectedNode);
                     }
                 }
-                else if (treeViewComparisions.SelectedNode.Parent.Parent.Text == "Servers" && treeViewComparisions.SelectedNode.Level == 2)
+                else if (treeViewServers.SelectedNode.Parent.Parent.Text == "Servers" && treeViewServers.SelectedNode.Level == 2)
                 {
                     if (MessageBox.Show("Are you sure, you want to Remove?", "Confirmation", System.Windows.Forms.MessageBoxButtons.YesNo) == DialogResult.Yes)
                     {
-                        RemoveInstance(this.treeViewComparisions.SelectedNode);
+                        RemoveInstance(this.treeViewServers.SelectedNode);
                     }
                 }
 
@@ -1222,11 +1222,11 @@ namespace MainConsole
 
         private void ToolStripMenuItemDiagMessages_Click(object sender, EventArgs e)
         {
-            if (this.treeViewComparisions.SelectedNode.Parent.Parent.Text == "Servers")
+            if (this.treeViewServers.SelectedNode.Parent.Parent.Text == "Servers")
             {
                 this.InitiateSingleLoad();
             }
-            else if (this.treeViewComparisions.SelectedNode.Text.StartsWith("dbmcfg") && this.treeViewComparisions.SelectedNode.Level == 3)
+            else if (this.treeViewServers.SelectedNode.Text.StartsWith("dbmcfg") && this.treeViewServers.SelectedNode.Level == 3)
             {
                 this.InitiateSingleLoad();
             }
@@ -1237,7 +1237,7 @@ namespace MainConsole
             {
                 if (MessageBox.Show("Are you sure, you want to Remove?", "Confirmation", System.Windows.Forms.MessageBoxButtons.YesNo) == DialogResult.Yes)
                 {
-                    RemoveInstance(treeViewComparisions.SelectedNode);
+                    RemoveInstance(treeViewServers.SelectedNode);
                 }
             }
             catch (Exception ex)
@@ -1248,15 +1248,15 @@ namespace MainConsole
 
         private void ToolStripMenuItemInstanceMessages_Click(object sender, EventArgs e)
         {
-            if (treeViewComparisions.SelectedNode.Parent.Parent.Text == "Servers")
+            if (treeViewServers.SelectedNode.Parent.Parent.Text == "Servers")
             {
                 this.InitiateSingleLoad();
             }
-            else if (treeViewComparisions.SelectedNode.Text.StartsWith("diag") && treeViewComparisions.SelectedNode.Level == 3)
+            else if (treeViewServers.SelectedNode.Text.StartsWith("diag") && treeViewServers.SelectedNode.Level == 3)
             {
                 this.InitiateSingleLoad();
             }
-            else if (treeViewComparisions.SelectedNode.Text.StartsWith("nfy") && treeViewComparisions.SelectedNode.Level == 3)
+            else if (treeViewServers.SelectedNode.Text.StartsWith("nfy") && treeViewServers.SelectedNode.Level == 3)
             {
                 this.InitiateSingleLoad();
             }
@@ -1270,7 +1270,7 @@ namespace MainConsole
         {
             if (MessageBox.Show("Are you sure, you want to Remove?", "Confirmation", System.Windows.Forms.MessageBoxButtons.YesNo) == DialogResult.Yes)
             {
-                RemoveServer(treeViewComparisions.SelectedNode);
+                RemoveServer(treeViewServers.SelectedNode);
             }
         }
 
@@ -1281,7 +1281,7 @@ namespace MainConsole
 
         private void ToolStripMenuItemGetDatabases_Click(object sender, EventArgs e)
         {
-            if (this.treeViewComparisions.SelectedNode.Level == 2 && this.treeViewComparisions.SelectedNode.Parent.Parent.Text == "Servers")
+            if (this.treeViewServers.SelectedNode.Level == 2 && this.treeViewServers.SelectedNode.Parent.Parent.Text == "Servers")
             {
                 this.InitiateSingleLoad();
             }            
@@ -1290,7 +1290,7 @@ namespace MainConsole
         // Remove Instance node for a server and the Instance information
         private void RemoveInstance(TreeNode inode)
         {
-            if (treeViewComparisions.SelectedNode.Level == 2)
+            if (treeViewServers.SelectedNode.Level == 2)
             {
                 RegistryKey localKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + inode.Parent.Text, true);
                 localKey.DeleteSubKeyTree(inode.Text);
@@ -1317,13 +1317,13 @@ namespace MainConsole
 
 		private void initializethetree ()
 		{
-            treeViewComparisions.Nodes.Clear();
-            treeViewComparisions.CollapseAll();
-            treeViewComparisions.Nodes.Add("Servers");
-            treeViewComparisions.Nodes[0].ImageIndex = 5;
-            treeViewComparisions.Nodes[0].SelectedImageIndex = 5;
+            treeViewServers.Nodes.Clear();
+            treeViewServers.CollapseAll();
+            treeViewServers.Nodes.Add("Servers");
+            treeViewServers.Nodes[0].ImageIndex = 5;
+            treeViewServers.Nodes[0].SelectedImageIndex = 5;
 
-            TreeNode servers = treeViewComparisions.Nodes[0];
+            TreeNode servers = treeViewServers.Nodes[0];
             RegistryKey localKey = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\DB2Doc\Servers");
             String[] serverskey = localKey.GetSubKeyNames();
 
@@ -1360,7 +1360,7 @@ namespace MainConsole
                 textBoxServer.Text = "";
                 textBoxUser.Text = "";
                 textBoxPassword.Text = "";
-                RegistryKey localKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + treeViewComparisions.SelectedNode.Parent.Text + @"\" + treeViewComparisions.SelectedNode.Text, false);
+                RegistryKey localKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + treeViewServers.SelectedNode.Parent.Text + @"\" + treeViewServers.SelectedNode.Text, false);
 
                 byte[] treehash = System.Text.Encoding.ASCII.GetBytes("KEYPLACEHOLDER16");
                 Decryptor instdecryptor = new Decryptor(EncryptionAlgorithm.TripleDes);
@@ -1370,7 +1370,7 @@ namespace MainConsole
 
                 this.textBoxUser.Text = System.Text.Encoding.ASCII.GetString(instdecryptedBytes);
                 this.textBoxPassword.Text = System.Text.Encoding.ASCII.GetString(pwddecryptedBytes);
-                this.textBoxServer.Text = treeViewComparisions.SelectedNode.Parent.Text;
+                this.textBoxServer.Text = treeViewServers.SelectedNode.Parent.Text;
                 this.textBoxPrompt.Text = localKey.GetValue("prompt").ToString();
 
                 localKey.Close();
@@ -1392,7 +1392,7 @@ namespace MainConsole
         {
             try
             {
-                RegistryKey localKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + treeViewComparisions.SelectedNode.Parent.Text + @"\" + treeViewComparisions.SelectedNode.Text, true);
+                RegistryKey localKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + treeViewServers.SelectedNode.Parent.Text + @"\" + treeViewServers.SelectedNode.Text, true);
 
                 Encryptor instencryptor = new Encryptor(EncryptionAlgorithm.TripleDes);
                 Byte[] instInbytes = System.Text.Encoding.ASCII.GetBytes(this.textBoxUser.Text);
@@ -1442,7 +1442,7 @@ namespace MainConsole
                     {
                         if (enterservername.LoginResult == "success")
                         {
-                            TreeNode servers = this.treeViewComparisions.Nodes[0];
+                            TreeNode servers = this.treeViewServers.Nodes[0];
                             servers.Nodes.Add(enterservername.ServerName);
                             servers.LastNode.ImageIndex = 0;
                             servers.LastNode.SelectedImageIndex = 0;
@@ -1474,7 +1474,7 @@ namespace MainConsole
                 try
                 {
                     String subcheck = "false";
-                    RegistryKey localKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + treeViewComparisions.SelectedNode.Text, false);
+                    RegistryKey localKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + treeViewServers.SelectedNode.Text, false);
                     String[] instances = localKey.GetSubKeyNames();
                     for (int i = 0; i <= instances.Length - 1; i++)
                     {
@@ -1490,7 +1490,7 @@ namespace MainConsole
                     {
                         if (enterinstancename.LoginResult == "success")
                         {
-                            TreeNode newNode = this.treeViewComparisions.SelectedNode;
+                            TreeNode newNode = this.treeViewServers.SelectedNode;
                             newNode.Nodes.Add(enterinstancename.InstanceName);
                             newNode.LastNode.ImageIndex = 1;
                             newNode.LastNode.SelectedImageIndex = 1;
@@ -1498,12 +1498,12 @@ namespace MainConsole
                             newNode.LastNode.Nodes[0].ImageIndex = 32;
                             newNode.LastNode.Nodes[0].SelectedImageIndex = 32;
 
-                            RegistryKey localKeytwo = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + treeViewComparisions.SelectedNode.Text, true);
+                            RegistryKey localKeytwo = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + treeViewServers.SelectedNode.Text, true);
                             localKeytwo.CreateSubKey(enterinstancename.InstanceName);
                             localKeytwo.Close();
 
 
-                            RegistryKey slocalKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + treeViewComparisions.SelectedNode.Text + @"\" + enterinstancename.InstanceName, true);
+                            RegistryKey slocalKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + treeViewServers.SelectedNode.Text + @"\" + enterinstancename.InstanceName, true);
                             Encryptor instencryptor = new Encryptor(EncryptionAlgorithm.TripleDes);
                             Byte[] instInbytes = System.Text.Encoding.ASCII.GetBytes(enterinstancename.InstanceName);
                             Byte[] pwdInbytes = System.Text.Encoding.ASCII.GetBytes("temp");
@@ -1536,28 +1536,28 @@ namespace MainConsole
 		{
 			try
 			{
-                if (treeViewComparisions.SelectedNode.Level==0 && treeViewComparisions.SelectedNode.Text == "Servers")
+                if (treeViewServers.SelectedNode.Level==0 && treeViewServers.SelectedNode.Text == "Servers")
                 {
                 }
-                else if (treeViewComparisions.SelectedNode.Level == 1 && treeViewComparisions.SelectedNode.Parent.Text == "Servers")
+                else if (treeViewServers.SelectedNode.Level == 1 && treeViewServers.SelectedNode.Parent.Text == "Servers")
                 {
                 }
-                else if (treeViewComparisions.SelectedNode.Level == 2 && treeViewComparisions.SelectedNode.Parent.Parent.Text == "Servers")
+                else if (treeViewServers.SelectedNode.Level == 2 && treeViewServers.SelectedNode.Parent.Parent.Text == "Servers")
                 {
-                    if (!(treeViewComparisions.SelectedNode.ImageIndex == 6 && treeViewComparisions.SelectedNode.SelectedImageIndex == 6))
+                    if (!(treeViewServers.SelectedNode.ImageIndex == 6 && treeViewServers.SelectedNode.SelectedImageIndex == 6))
                     {
-                        TreeNode diagnode = treeViewComparisions.SelectedNode;
+                        TreeNode diagnode = treeViewServers.SelectedNode;
 
                         this.load(diagnode, "getdb");
 
                     }
 
                 }
-                else if (treeViewComparisions.SelectedNode.Level == 3 && treeViewComparisions.SelectedNode.Text.StartsWith("dbmcfg") && this.readyfornext == true)
+                else if (treeViewServers.SelectedNode.Level == 3 && treeViewServers.SelectedNode.Text.StartsWith("dbmcfg") && this.readyfornext == true)
                 {
-                    if (!(treeViewComparisions.SelectedNode.Parent.ImageIndex == 6 && treeViewComparisions.SelectedNode.Parent.SelectedImageIndex == 6))
+                    if (!(treeViewServers.SelectedNode.Parent.ImageIndex == 6 && treeViewServers.SelectedNode.Parent.SelectedImageIndex == 6))
                     {
-                        TreeNode diagnode = treeViewComparisions.SelectedNode.Parent;
+                        TreeNode diagnode = treeViewServers.SelectedNode.Parent;
                         this.load(diagnode, "dbmcfg");
                     }
 
@@ -1578,22 +1578,22 @@ namespace MainConsole
 
                 tabControlMain.Visible = true;
                 tabControlMain.TabPages.Clear();
-                if (treeViewComparisions.SelectedNode.Text.StartsWith("dbmcfg") && treeViewComparisions.SelectedNode.Level == 3)
+                if (treeViewServers.SelectedNode.Text.StartsWith("dbmcfg") && treeViewServers.SelectedNode.Level == 3)
                 {
                     tabControlMain.TabPages.Add(tabPageOutput);
                     tabControlMain.SelectedTab = tabPageOutput;
                 }
-                else if (treeViewComparisions.SelectedNode.Level == 4 || treeViewComparisions.SelectedNode.Level == 3)
+                else if (treeViewServers.SelectedNode.Level == 4 || treeViewServers.SelectedNode.Level == 3)
                 {
                     tabControlMain.TabPages.Add(tabPageOutput);
                     tabControlMain.SelectedTab = tabPageOutput;
                 }
-                else if (treeViewComparisions.SelectedNode.Level == 2 )
+                else if (treeViewServers.SelectedNode.Level == 2 )
                 {
                     this.tabControlMain.TabPages.Add(this.tabPageUserInfo);
                     this.tabControlMain.SelectedTab =  this.tabPageUserInfo;
                 }
-                else if (treeViewComparisions.SelectedNode.Level == 1 )
+                else if (treeViewServers.SelectedNode.Level == 1 )
                 {
                     tabControlMain.Visible = true;
                 }
@@ -1615,7 +1615,7 @@ namespace MainConsole
         {
             //Database grid info
 
-            TreeNode instance = treeViewComparisions.SelectedNode;
+            TreeNode instance = treeViewServers.SelectedNode;
 
             dataGridViewInstcfg.Rows.Clear();
             dataGridViewInstcfg.Columns.Clear();
@@ -1697,11 +1697,11 @@ namespace MainConsole
                 dataGridViewInst.Rows.Clear();
                 dataGridViewInst.Columns.Clear();
 
-                for (int i = 0; i < treeViewComparisions.Nodes[0].Nodes.Count; i++)
+                for (int i = 0; i < treeViewServers.Nodes[0].Nodes.Count; i++)
                 {
-                    if (treeViewComparisions.Nodes[0].Nodes[i].Nodes.Count > 0)
+                    if (treeViewServers.Nodes[0].Nodes[i].Nodes.Count > 0)
                     {
-                        this.GenerateServerReport(treeViewComparisions.Nodes[0].Nodes[i]);
+                        this.GenerateServerReport(treeViewServers.Nodes[0].Nodes[i]);
                     }
                 }
 
@@ -1863,7 +1863,7 @@ namespace MainConsole
 
         private void getAllInstancees()
         {
-            TreeNode servers = treeViewComparisions.SelectedNode;
+            TreeNode servers = treeViewServers.SelectedNode;
             for (int i = 0; i < servers.Nodes.Count; i++)
             {
                 // Skip the instances already running (image index 6)
@@ -1884,7 +1884,7 @@ namespace MainConsole
                 if (level == "dbmcfg" || level == "getdb")
                 {
                    
-                    tnode = treeViewComparisions.SelectedNode.Parent;
+                    tnode = treeViewServers.SelectedNode.Parent;
                     diagloads = diagloads + 1;
                     Delegate ratingwork = new Delegate(mainwork1);
                     AsyncCallback ratingcallback = new AsyncCallback(endwork1);
@@ -1892,7 +1892,7 @@ namespace MainConsole
                 }
                 else if (level == "getdb")
                 {
-                    tnode = treeViewComparisions.SelectedNode.Parent;
+                    tnode = treeViewServers.SelectedNode.Parent;
                     DelegateTwo ratingwork = new DelegateTwo(mainwork2);
                     AsyncCallback ratingcallback = new AsyncCallback(endwork2);
                     ratingwork.BeginInvoke(cnode, ratingcallback, ratingwork);
@@ -2248,7 +2248,7 @@ namespace MainConsole
                 if (databases.Trim().Length > 0)
                 {
                     DelegateDatabases dlgt1 = new DelegateDatabases(AddDatabases);
-                    this.treeViewComparisions.Invoke(dlgt1, instname, databases);
+                    this.treeViewServers.Invoke(dlgt1, instname, databases);
                 }
 
                 if (instname.Nodes.Count > 1)

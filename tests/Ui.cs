@@ -61,7 +61,7 @@ static class Ui
 
     public static TreeView Tree(MainConsole.MainConsole console)
     {
-        return Get<TreeView>(console, "treeViewComparisions");
+        return Get<TreeView>(console, "treeViewServers");
     }
 
     public static void Select(MainConsole.MainConsole console, TreeNode node)
