@@ -18,7 +18,7 @@ namespace MainConsole
 
 		private System.Windows.Forms.TreeView treeViewServers;
 		private System.Windows.Forms.ImageList imageListMain;
-        private System.Windows.Forms.Splitter splitterSQLCheck;
+        private System.Windows.Forms.Splitter splitterTree;
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Button buttonDBSave;
         private System.Windows.Forms.Button buttonDBCancel;
@@ -135,7 +135,7 @@ namespace MainConsole
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle3 = new System.Windows.Forms.DataGridViewCellStyle();
             this.treeViewServers = new System.Windows.Forms.TreeView();
             this.imageListMain = new System.Windows.Forms.ImageList(this.components);
-            this.splitterSQLCheck = new System.Windows.Forms.Splitter();
+            this.splitterTree = new System.Windows.Forms.Splitter();
             this.panelLogin = new System.Windows.Forms.Panel();
             this.panelNonWindows = new System.Windows.Forms.Panel();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
@@ -272,14 +272,14 @@ namespace MainConsole
             this.imageListMain.Images.SetKeyName(34, "dbs.gif");
             this.imageListMain.Images.SetKeyName(35, "Setting.gif");
             // 
-            // splitterSQLCheck
+            // splitterTree
             // 
-            this.splitterSQLCheck.BackColor = System.Drawing.Color.LightSteelBlue;
-            this.splitterSQLCheck.Location = new System.Drawing.Point(180, 63);
-            this.splitterSQLCheck.Name = "splitterSQLCheck";
-            this.splitterSQLCheck.Size = new System.Drawing.Size(3, 406);
-            this.splitterSQLCheck.TabIndex = 4;
-            this.splitterSQLCheck.TabStop = false;
+            this.splitterTree.BackColor = System.Drawing.Color.LightSteelBlue;
+            this.splitterTree.Location = new System.Drawing.Point(180, 63);
+            this.splitterTree.Name = "splitterTree";
+            this.splitterTree.Size = new System.Drawing.Size(3, 406);
+            this.splitterTree.TabIndex = 4;
+            this.splitterTree.TabStop = false;
             // 
             // panelLogin
             // 
@@ -905,7 +905,7 @@ namespace MainConsole
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
             this.ClientSize = new System.Drawing.Size(713, 491);
             this.Controls.Add(this.panelBack);
-            this.Controls.Add(this.splitterSQLCheck);
+            this.Controls.Add(this.splitterTree);
             this.Controls.Add(this.treeViewServers);
             this.Controls.Add(this.statusStrip1);
             this.Controls.Add(this.toolStripMain);
