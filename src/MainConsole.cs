@@ -1137,7 +1137,7 @@ namespace MainConsole
         {
             if (treeViewServers.SelectedNode.Level == 1)
             {
-                getAllInstancees();
+                getAllInstances();
             }
             else if (treeViewServers.SelectedNode.Level == 2 || treeViewServers.SelectedNode.Level == 3)
             {
@@ -1861,7 +1861,7 @@ namespace MainConsole
             }
         }
 
-        private void getAllInstancees()
+        private void getAllInstances()
         {
             TreeNode servers = treeViewServers.SelectedNode;
             for (int i = 0; i < servers.Nodes.Count; i++)
@@ -2544,7 +2544,7 @@ namespace MainConsole
 
         private void ToolStripMenuItemgetInstanceInfoall_Click(object sender, EventArgs e)
         {
-            this.getAllInstancees();
+            this.getAllInstances();
         }
 
 
