@@ -1362,11 +1362,11 @@ namespace MainConsole
                 textBoxPassword.Text = "";
                 RegistryKey localKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + treeViewServers.SelectedNode.Parent.Text + @"\" + treeViewServers.SelectedNode.Text, false);
 
-                byte[] treehash = System.Text.Encoding.ASCII.GetBytes("KEYPLACEHOLDER16");
+                byte[] deskey = System.Text.Encoding.ASCII.GetBytes("KEYPLACEHOLDER16");
                 Decryptor instdecryptor = new Decryptor(EncryptionAlgorithm.TripleDes);
                 instdecryptor.IV = System.Text.Encoding.ASCII.GetBytes("IVPLACE8");
-                Byte[] instdecryptedBytes = instdecryptor.Decrypt(Convert.FromBase64String(localKey.GetValue("instanceuser").ToString()), treehash, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
-                Byte[] pwddecryptedBytes = instdecryptor.Decrypt(Convert.FromBase64String(localKey.GetValue("Password").ToString()), treehash, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
+                Byte[] instdecryptedBytes = instdecryptor.Decrypt(Convert.FromBase64String(localKey.GetValue("instanceuser").ToString()), deskey, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
+                Byte[] pwddecryptedBytes = instdecryptor.Decrypt(Convert.FromBase64String(localKey.GetValue("Password").ToString()), deskey, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
 
                 this.textBoxUser.Text = System.Text.Encoding.ASCII.GetString(instdecryptedBytes);
                 this.textBoxPassword.Text = System.Text.Encoding.ASCII.GetString(pwddecryptedBytes);
@@ -1397,9 +1397,9 @@ namespace MainConsole
                 Encryptor instencryptor = new Encryptor(EncryptionAlgorithm.TripleDes);
                 Byte[] instInbytes = System.Text.Encoding.ASCII.GetBytes(this.textBoxUser.Text);
                 Byte[] pwdInbytes = System.Text.Encoding.ASCII.GetBytes(this.textBoxPassword.Text);
-                Byte[] treehash = System.Text.Encoding.ASCII.GetBytes("KEYPLACEHOLDER16");
-                Byte[] instencryptedBytes = instencryptor.Encrypt(instInbytes, treehash, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
-                Byte[] pwdencryptedBytes = instencryptor.Encrypt(pwdInbytes, treehash, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
+                Byte[] deskey = System.Text.Encoding.ASCII.GetBytes("KEYPLACEHOLDER16");
+                Byte[] instencryptedBytes = instencryptor.Encrypt(instInbytes, deskey, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
+                Byte[] pwdencryptedBytes = instencryptor.Encrypt(pwdInbytes, deskey, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
                 localKey.SetValue("instanceuser", Convert.ToBase64String(instencryptedBytes));
                 localKey.SetValue("Password", Convert.ToBase64String(pwdencryptedBytes));
                 localKey.SetValue("prompt", this.textBoxPrompt.Text.Trim());
@@ -1507,9 +1507,9 @@ namespace MainConsole
                             Encryptor instencryptor = new Encryptor(EncryptionAlgorithm.TripleDes);
                             Byte[] instInbytes = System.Text.Encoding.ASCII.GetBytes(enterinstancename.InstanceName);
                             Byte[] pwdInbytes = System.Text.Encoding.ASCII.GetBytes("temp");
-                            Byte[] treehash = System.Text.Encoding.ASCII.GetBytes("KEYPLACEHOLDER16");
-                            Byte[] instencryptedBytes = instencryptor.Encrypt(instInbytes, treehash, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
-                            Byte[] pwdencryptedBytes = instencryptor.Encrypt(pwdInbytes, treehash, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
+                            Byte[] deskey = System.Text.Encoding.ASCII.GetBytes("KEYPLACEHOLDER16");
+                            Byte[] instencryptedBytes = instencryptor.Encrypt(instInbytes, deskey, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
+                            Byte[] pwdencryptedBytes = instencryptor.Encrypt(pwdInbytes, deskey, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
                             slocalKey.SetValue("instanceuser", Convert.ToBase64String(instencryptedBytes));
                             slocalKey.SetValue("Password", Convert.ToBase64String(pwdencryptedBytes));
                             slocalKey.SetValue("prompt", "$");
@@ -2143,11 +2143,11 @@ namespace MainConsole
                 //GET LOGIN INFO
                 RegistryKey localKey = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\DB2Doc\Servers\" + instname.Parent.Text + @"\" + instname.Text, false);
 
-                byte[] treehash = System.Text.Encoding.ASCII.GetBytes("KEYPLACEHOLDER16");
+                byte[] deskey = System.Text.Encoding.ASCII.GetBytes("KEYPLACEHOLDER16");
                 Decryptor instdecryptor = new Decryptor(EncryptionAlgorithm.TripleDes);
                 instdecryptor.IV = System.Text.Encoding.ASCII.GetBytes("IVPLACE8");
-                Byte[] instdecryptedBytes = instdecryptor.Decrypt(Convert.FromBase64String(localKey.GetValue("instanceuser").ToString()), treehash, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
-                Byte[] pwddecryptedBytes = instdecryptor.Decrypt(Convert.FromBase64String(localKey.GetValue("Password").ToString()), treehash, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
+                Byte[] instdecryptedBytes = instdecryptor.Decrypt(Convert.FromBase64String(localKey.GetValue("instanceuser").ToString()), deskey, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
+                Byte[] pwddecryptedBytes = instdecryptor.Decrypt(Convert.FromBase64String(localKey.GetValue("Password").ToString()), deskey, System.Text.Encoding.ASCII.GetBytes("IVPLACE8"));
 
                 String diaglogin = System.Text.Encoding.ASCII.GetString(instdecryptedBytes);
                 String diagpassword = System.Text.Encoding.ASCII.GetString(pwddecryptedBytes);
