@@ -1886,16 +1886,16 @@ namespace MainConsole
                    
                     tnode = treeViewServers.SelectedNode.Parent;
                     diagloads = diagloads + 1;
-                    Delegate ratingwork = new Delegate(mainwork1);
-                    AsyncCallback ratingcallback = new AsyncCallback(endwork1);
-                    ratingwork.BeginInvoke(cnode, ratingcallback, ratingwork);
+                    Delegate loadwork = new Delegate(mainwork1);
+                    AsyncCallback loadcallback = new AsyncCallback(endwork1);
+                    loadwork.BeginInvoke(cnode, loadcallback, loadwork);
                 }
                 else if (level == "getdb")
                 {
                     tnode = treeViewServers.SelectedNode.Parent;
-                    DelegateTwo ratingwork = new DelegateTwo(mainwork2);
-                    AsyncCallback ratingcallback = new AsyncCallback(endwork2);
-                    ratingwork.BeginInvoke(cnode, ratingcallback, ratingwork);
+                    DelegateTwo loadwork = new DelegateTwo(mainwork2);
+                    AsyncCallback loadcallback = new AsyncCallback(endwork2);
+                    loadwork.BeginInvoke(cnode, loadcallback, loadwork);
                 }          
 
             }
@@ -1954,13 +1954,13 @@ namespace MainConsole
                 ISynchronizeInvoke invoke = this;
                 if (invoke.InvokeRequired)
                 {
-                    AsyncCallback ratingcallback = new AsyncCallback(endwork1);
-                    invoke.BeginInvoke(ratingcallback, new Object[] { iar });
+                    AsyncCallback loadcallback = new AsyncCallback(endwork1);
+                    invoke.BeginInvoke(loadcallback, new Object[] { iar });
                     return;
                 }
 
-                Delegate ratingwork = (Delegate)iar.AsyncState;
-                ratingwork.EndInvoke(iar);
+                Delegate loadwork = (Delegate)iar.AsyncState;
+                loadwork.EndInvoke(iar);
             }
             catch (Exception ex)
             {
@@ -2387,13 +2387,13 @@ namespace MainConsole
                 ISynchronizeInvoke invoke = this;
                 if (invoke.InvokeRequired)
                 {
-                    AsyncCallback ratingcallback = new AsyncCallback(endwork2);
-                    invoke.BeginInvoke(ratingcallback, new Object[] { iar });
+                    AsyncCallback loadcallback = new AsyncCallback(endwork2);
+                    invoke.BeginInvoke(loadcallback, new Object[] { iar });
                     return;
                 }
 
-                DelegateTwo ratingwork = (DelegateTwo)iar.AsyncState;
-                ratingwork.EndInvoke(iar);
+                DelegateTwo loadwork = (DelegateTwo)iar.AsyncState;
+                loadwork.EndInvoke(iar);
             }
             catch (Exception ex)
             {
