@@ -1886,15 +1886,15 @@ namespace MainConsole
                    
                     tnode = treeViewServers.SelectedNode.Parent;
                     diagloads = diagloads + 1;
-                    Delegate loadwork = new Delegate(mainwork1);
-                    AsyncCallback loadcallback = new AsyncCallback(endwork1);
+                    Delegate loadwork = new Delegate(diagwork);
+                    AsyncCallback loadcallback = new AsyncCallback(enddiagwork);
                     loadwork.BeginInvoke(cnode, loadcallback, loadwork);
                 }
                 else if (level == "getdb")
                 {
                     tnode = treeViewServers.SelectedNode.Parent;
-                    DelegateTwo loadwork = new DelegateTwo(mainwork2);
-                    AsyncCallback loadcallback = new AsyncCallback(endwork2);
+                    DelegateTwo loadwork = new DelegateTwo(nfywork);
+                    AsyncCallback loadcallback = new AsyncCallback(endnfywork);
                     loadwork.BeginInvoke(cnode, loadcallback, loadwork);
                 }          
 
@@ -1907,7 +1907,7 @@ namespace MainConsole
 
         // sheduled diag work
         #region ...
-        public string mainwork1(TreeNode name)
+        public string diagwork(TreeNode name)
         {
             try
             {
@@ -1946,15 +1946,15 @@ namespace MainConsole
             return string.Format("Hello {0}!", name);
         }        
 
-        // called when mainwork1() is finished
-        public void endwork1(IAsyncResult iar)
+        // called when diagwork() is finished
+        public void enddiagwork(IAsyncResult iar)
         {
             try
             {
                 ISynchronizeInvoke invoke = this;
                 if (invoke.InvokeRequired)
                 {
-                    AsyncCallback loadcallback = new AsyncCallback(endwork1);
+                    AsyncCallback loadcallback = new AsyncCallback(enddiagwork);
                     invoke.BeginInvoke(loadcallback, new Object[] { iar });
                     return;
                 }
@@ -2347,7 +2347,7 @@ namespace MainConsole
             }
         }
         #region ...
-        public string mainwork2(TreeNode name)
+        public string nfywork(TreeNode name)
         {
             try
             {
@@ -2379,15 +2379,15 @@ namespace MainConsole
             return string.Format("Hello {0}!", name);
         }
 
-        // called when mainwork2() is finished
-        public void endwork2(IAsyncResult iar)
+        // called when nfywork() is finished
+        public void endnfywork(IAsyncResult iar)
         {
             try
             {
                 ISynchronizeInvoke invoke = this;
                 if (invoke.InvokeRequired)
                 {
-                    AsyncCallback loadcallback = new AsyncCallback(endwork2);
+                    AsyncCallback loadcallback = new AsyncCallback(endnfywork);
                     invoke.BeginInvoke(loadcallback, new Object[] { iar });
                     return;
                 }
